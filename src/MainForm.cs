@@ -552,6 +552,7 @@ namespace Mars.inPhoto.WDM.Gui
         private void ProcessingSettingsClick(object sender, EventArgs e)
         {
             mainFormController.ConfigureImageProcessor();
+            SetDetectorOptions();
         }
 
         /// <summary>

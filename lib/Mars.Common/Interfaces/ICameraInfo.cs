@@ -1,0 +1,7 @@
+namespace Mars.Common.Interfaces
+{
+    public interface ICameraInfo
+    {
+        string DisplayName { get; }
+    }
+}

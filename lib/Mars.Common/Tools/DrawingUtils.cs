@@ -1,0 +1,16 @@
+using System;
+using System.Drawing;
+
+namespace Mars.Common.Tools
+{
+    public static class DrawingUtils
+    {
+        /// <summary>
+        /// Multiplies each side by the factor, rounded.
+        /// </summary>
+        public static Size Scale(Size size, double factor)
+        {
+            return new Size((int)Math.Round(size.Width * factor), (int)Math.Round(size.Height * factor));
+        }
+    }
+}
