@@ -124,7 +124,7 @@ namespace Mars.Tests
                 using (var dialog = new ErrorReportDialog(report))
                     zipPath = dialog.CreateReportArchive();
 
-                using (ZipArchive zip = ZipFile.OpenRead(zipPath))
+                using (var zip = new ZipArchive(File.OpenRead(zipPath)))
                 {
                     Assert.Equal(new[] { "report.txt", "settings.config" }, zip.Entries.Select(e => e.FullName).OrderBy(n => n));
                     using (var reader = new StreamReader(zip.GetEntry("report.txt").Open()))

@@ -26,6 +26,8 @@ namespace Mars.Common.Exeptions
             this.report = report;
             InitializeComponent();
             txtReport.Text = report.Text;
+            // the report is read, not edited, so it starts unselected
+            ActiveControl = btnSend;
             if (!String.IsNullOrEmpty(AppInfo.ProductName))
                 Text = AppInfo.ProductName + " - " + Text;
         }
@@ -81,7 +83,10 @@ namespace Mars.Common.Exeptions
             try
             {
                 zipPath = CreateReportArchive();
-                string url = ResolveReportUrl() + Path.GetFileName(zipPath);
+                var url = new Uri(ResolveReportUrl() + Path.GetFileName(zipPath));
+                // a file:// PUT writes the file, but only into a folder that exists
+                if (url.IsFile)
+                    Directory.CreateDirectory(Path.GetDirectoryName(url.LocalPath));
                 using (var client = new WebClient())
                     client.UploadFile(url, "PUT", zipPath);
 
