@@ -1,0 +1,54 @@
+using System.Windows.Forms;
+using Mars.inPhoto.Core.Options;
+
+namespace Mars.inPhoto.Core.FaceDetectionConfigure
+{
+    /// <summary>
+    /// A modeless window over the Processing settings; they are saved when it closes.
+    /// </summary>
+    public class FaceDetectorConfigure : Form
+    {
+        public FaceDetectorConfigure()
+        {
+            InitializeComponent();
+            propertyGrid.SelectedObject = OptionsForm.GetSettingsView(OptionPage.Processing);
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            Properties.Settings.Default.Save();
+            base.OnFormClosed(e);
+        }
+
+        #region Windows Form Designer generated code
+        private PropertyGrid propertyGrid;
+
+        private void InitializeComponent()
+        {
+            propertyGrid = new PropertyGrid();
+            SuspendLayout();
+            // 
+            // propertyGrid
+            // 
+            propertyGrid.Dock = DockStyle.Fill;
+            propertyGrid.Location = new System.Drawing.Point(0, 0);
+            propertyGrid.Name = "propertyGrid";
+            propertyGrid.Size = new System.Drawing.Size(300, 220);
+            propertyGrid.TabIndex = 0;
+            propertyGrid.ToolbarVisible = false;
+            // 
+            // FaceDetectorConfigure
+            // 
+            AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
+            ClientSize = new System.Drawing.Size(300, 220);
+            Controls.Add(propertyGrid);
+            FormBorderStyle = FormBorderStyle.SizableToolWindow;
+            Name = "FaceDetectorConfigure";
+            ShowInTaskbar = false;
+            Text = "Face Detection Settings";
+            ResumeLayout(false);
+        }
+        #endregion
+    }
+}
