@@ -83,7 +83,6 @@ namespace Mars.Common.Controls
             // LiveViewSurface
             // 
             this.BackColor = System.Drawing.Color.Black;
-            this.DoubleBuffered = true;
             this.SetStyle(System.Windows.Forms.ControlStyles.AllPaintingInWmPaint | System.Windows.Forms.ControlStyles.UserPaint | System.Windows.Forms.ControlStyles.ResizeRedraw, true);
             this.ResumeLayout(false);
         }
@@ -135,19 +134,20 @@ namespace Mars.Common.Controls
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            g.Clear(BackColor);
 
+            // Not double-buffered: under Mono an image that fills a double buffer exactly is not
+            // drawn. Only the area around the image is cleared, so the frames do not flicker.
             lock (syncRoot)
             {
-                if (image == null)
+                imageBounds = image == null ? Rectangle.Empty : Fit(image.Size, ClientRectangle);
+                using (var background = new Region(ClientRectangle))
+                using (var brush = new SolidBrush(BackColor))
                 {
-                    imageBounds = Rectangle.Empty;
+                    background.Exclude(imageBounds);
+                    g.FillRegion(brush, background);
                 }
-                else
-                {
-                    imageBounds = Fit(image.Size, ClientRectangle);
+                if (image != null)
                     g.DrawImage(image, imageBounds);
-                }
             }
 
             DrawOverlay draw = overlay;
