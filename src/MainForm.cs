@@ -947,9 +947,13 @@ namespace Mars.inPhoto.WDM.Gui
             get { return btnCaptureTWAIN.Enabled; }
         }
 
+        /// <summary>
+        /// Read from the menu item, which UpdateInterface keeps equal to the button: under Mono a
+        /// modal dialog such as the time-lapse window disables the whole form, button included.
+        /// </summary>
         public bool IsCaptureToFileEnabled
         {
-            get { return btnCaptureFile.Enabled; }
+            get { return miCameraCaptureFile.Enabled; }
         }
 
         public bool IsUpdateAeAfEnabled

@@ -20,7 +20,7 @@ namespace Mars.inPhoto.Core
     public class MainFormController
     {
         private readonly IMainForm mainForm;
-        private ApplicationMode countdownMode;
+        private ApplicationMode? countdownMode;
 
         public MainFormController(IMainForm mainForm)
         {
@@ -94,11 +94,18 @@ namespace Mars.inPhoto.Core
         }
 
         /// <summary>
-        /// Called once: the countdown's end captures in the mode remembered by CaptureImage.
+        /// Called once: the end of a countdown that this controller started captures in the mode
+        /// remembered by CaptureImage.
         /// </summary>
         public void SubscribeToVoiceEvents()
         {
-            CountdownInformant.Finished += (sender, e) => mainForm.CaptureImage(countdownMode);
+            CountdownInformant.Finished += (sender, e) =>
+                                           {
+                                               ApplicationMode? mode = countdownMode;
+                                               countdownMode = null;
+                                               if (mode.HasValue)
+                                                   mainForm.CaptureImage(mode.Value);
+                                           };
         }
 
         public void UpdateAeAf()

@@ -25,13 +25,12 @@ namespace Mars.inPhoto.Voice
         /// </summary>
         public static void StartCountdown(int seconds)
         {
-            if (timer == null)
-            {
-                timer = new Timer { Interval = 1000 };
-                timer.Tick += (sender, args) => Next();
-            }
+            // A new timer each time, as a timer ticks on the thread that made it.
+            if (timer != null)
+                timer.Dispose();
+            timer = new Timer { Interval = 1000 };
+            timer.Tick += (sender, args) => Next();
 
-            timer.Stop();
             remaining = seconds + 1;
             IsRunning = true;
             Next();
