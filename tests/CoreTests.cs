@@ -22,8 +22,7 @@ namespace Mars.Tests
     {
         static CoreTests()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "mars-core-tests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            TestEnv.ResetSettings();
         }
 
         [Fact]

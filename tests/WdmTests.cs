@@ -12,7 +12,7 @@ namespace Tests
     {
         private static readonly string folder = Path.Combine(Path.GetTempPath(), "wdm-tests-" + Guid.NewGuid().ToString("N"));
 
-        static WdmTests()
+        public WdmTests()
         {
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("VIDEO_DEVICES", folder);

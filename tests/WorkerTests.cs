@@ -24,7 +24,7 @@ namespace Mars.Tests
 
         static WorkerTests()
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "worker-tests-data"));
+            TestEnv.ResetSettings();
         }
 
         public void Dispose()

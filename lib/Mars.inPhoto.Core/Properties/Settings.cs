@@ -13,10 +13,17 @@ namespace Mars.inPhoto.Core.Properties {
         
         /// <summary>
         /// The error report dialog lives in Mars.Common, which knows nothing of these settings, so
-        /// the address is handed to it here.
+        /// the address is handed to it here. Under Mono a setting still at its default is saved
+        /// empty, and an empty string then loads as "" instead of the default, so each value is
+        /// set again before saving.
         /// </summary>
         public Settings() {
             global::Mars.Common.Exeptions.ErrorReportDialog.ReportUrl = this.ErrorReportUrl;
+            this.SettingsSaving += (sender, e) => {
+                foreach (global::System.Configuration.SettingsProperty property in this.Properties) {
+                    this[property.Name] = this[property.Name];
+                }
+            };
         }
         
         public static Settings Default {
