@@ -369,7 +369,7 @@ namespace Mars.Tests
         {
             StartLive();
             Click("btnCameraSettings");
-            var page = Dialog(f => f.GetType().Name == "SettingsForm");
+            var page = Dialog(f => f.Name == "SettingsForm");
             On(() => ((TrackBar) page.Controls.Find("trackBrightness", true)[0]).Value = 0);
             Press(page, "btnOK");
             try
@@ -382,7 +382,7 @@ namespace Mars.Tests
             }
 
             Click("btnCameraFormat");
-            page = Dialog(f => f.GetType().Name == "FormatForm");
+            page = Dialog(f => f.Name == "FormatForm");
             On(() => ((ComboBox) page.Controls.Find("cmbFormat", true)[0]).SelectedIndex = 1);
             Press(page, "btnOK");
             TestEnv.Until(() => Status("shotSizeStatusLabel") == "320 x 240");

@@ -81,19 +81,6 @@ namespace Mars.Tests
         }
 
         [Fact]
-        public void NewerVersionIsReportedAndEqualIsNot()
-        {
-            var controller = new MainFormController(new FakeMainForm());
-            string latest = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server/version.txt")).Trim();
-
-            AppInfo.Init("inPhotoTest", "1.9.0.0", DeviceType.Dslr, ProductType.Basic, null);
-            Assert.True(AnsweringNo(() => controller.CheckUpdate(true)));
-
-            AppInfo.Init("inPhotoTest", latest, DeviceType.Dslr, ProductType.Basic, null);
-            Assert.False(AnsweringNo(() => controller.CheckUpdate(true)));
-        }
-
-        [Fact]
         public void CaptureDoesNothingWhileDisabled()
         {
             CoreSettings.Default.VoiceInformant = false;

@@ -68,5 +68,23 @@ namespace Mars.inPhoto.Core.Properties {
                 return ResourceManager.GetString("StatusBar_NoCameraToolTip", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Demo mode.
+        /// </summary>
+        internal static string DemoMode {
+            get {
+                return ResourceManager.GetString("DemoMode", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} demo version.
+        /// </summary>
+        internal static string DemoText {
+            get {
+                return ResourceManager.GetString("DemoText", resourceCulture);
+            }
+        }
     }
 }
