@@ -28,6 +28,15 @@ namespace Mars.Common
 
         public static string[] ConfigFiles { get; private set; } = new string[0];
 
+        /// <summary>
+        /// An address made absolute: a relative one is relative to the program's folder.
+        /// </summary>
+        public static Uri ResolveUrl(string url)
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            return new Uri(new Uri(folder + Path.DirectorySeparatorChar), url);
+        }
+
         public static string TempDir
         {
             get { return Path.Combine(Path.GetTempPath(), Name ?? "Mars"); }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Net;
 using System.Windows.Forms;
 using Mars.Common;
@@ -136,10 +135,7 @@ namespace Mars.inPhoto.Core
         {
             try
             {
-                // The base must end with a separator, or its last folder would be replaced.
-                string programFolder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-                Uri baseUri = new Uri(programFolder + Path.DirectorySeparatorChar);
-                Uri uri = new Uri(baseUri, Settings.Default.UpdateUrl);
+                Uri uri = AppInfo.ResolveUrl(Settings.Default.UpdateUrl);
                 string text;
                 using (WebClient client = new WebClient())
                 {

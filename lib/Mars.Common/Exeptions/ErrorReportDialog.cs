@@ -83,7 +83,7 @@ namespace Mars.Common.Exeptions
             try
             {
                 zipPath = CreateReportArchive();
-                var url = new Uri(ResolveReportUrl() + Path.GetFileName(zipPath));
+                var url = new Uri(AppInfo.ResolveUrl(ReportUrl) + Path.GetFileName(zipPath));
                 // a file:// PUT writes the file, but only into a folder that exists
                 if (url.IsFile)
                     Directory.CreateDirectory(Path.GetDirectoryName(url.LocalPath));
@@ -112,21 +112,6 @@ namespace Mars.Common.Exeptions
                     }
                 }
             }
-        }
-
-        private static string ResolveReportUrl()
-        {
-            if (String.IsNullOrEmpty(ReportUrl))
-                throw new InvalidOperationException("No error report address is set.");
-
-            Uri absolute;
-            if (Uri.TryCreate(ReportUrl, UriKind.Absolute, out absolute))
-                return absolute.AbsoluteUri;
-
-            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            if (!baseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()))
-                baseDirectory += Path.DirectorySeparatorChar;
-            return new Uri(new Uri(baseDirectory), ReportUrl).AbsoluteUri;
         }
 
         private void SendClick(object sender, EventArgs e)
