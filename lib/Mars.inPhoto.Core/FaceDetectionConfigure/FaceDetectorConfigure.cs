@@ -46,7 +46,10 @@ namespace Mars.inPhoto.Core.FaceDetectionConfigure
             FormBorderStyle = FormBorderStyle.SizableToolWindow;
             Name = "FaceDetectorConfigure";
             ShowInTaskbar = false;
+            StartPosition = FormStartPosition.Manual;
+            Location = new System.Drawing.Point(Screen.PrimaryScreen.WorkingArea.Right - Width, 0);
             Text = "Face Detection Settings";
+            TopMost = true;
             ResumeLayout(false);
         }
         #endregion
