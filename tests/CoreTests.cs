@@ -101,23 +101,25 @@ namespace Mars.Tests
         public void CountdownTicksEachSecondThenFinishes()
         {
             var ticks = new List<int>();
-            bool finished = false;
             Action<int> onTick = n => ticks.Add(n);
-            EventHandler onFinished = (s, e) => finished = true;
+            EventHandler onFinished = (s, e) => Application.ExitThread();
             CountdownInformant.Tick += onTick;
             CountdownInformant.Finished += onFinished;
             try
             {
                 Stopwatch watch = Stopwatch.StartNew();
-                CountdownInformant.StartCountdown(3);
-                while (!finished && watch.Elapsed < TimeSpan.FromSeconds(10))
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
+                // Under Mono a message loop without a window misses its timers once another UI
+                // thread has ended, so the countdown runs on a window's thread, as in the program.
+                var ui = new Thread(() =>
+                                    {
+                                        var form = new Form();
+                                        form.Shown += (s, e) => CountdownInformant.StartCountdown(3);
+                                        Application.Run(form);
+                                    });
+                ui.Start();
 
+                Assert.True(ui.Join(10000));
                 Assert.Equal(new[] { 3, 2, 1 }, ticks);
-                Assert.True(finished);
                 Assert.False(CountdownInformant.IsRunning);
                 Assert.InRange(watch.Elapsed.TotalSeconds, 2.5, 4);
             }
