@@ -102,7 +102,8 @@ namespace Mars.Tests
         {
             var ticks = new List<int>();
             Action<int> onTick = n => ticks.Add(n);
-            EventHandler onFinished = (s, e) => Application.ExitThread();
+            Form form = null;
+            EventHandler onFinished = (s, e) => form.Close();
             CountdownInformant.Tick += onTick;
             CountdownInformant.Finished += onFinished;
             try
@@ -112,7 +113,7 @@ namespace Mars.Tests
                 // thread has ended, so the countdown runs on a window's thread, as in the program.
                 var ui = new Thread(() =>
                                     {
-                                        var form = new Form();
+                                        form = new Form();
                                         form.Shown += (s, e) => CountdownInformant.StartCountdown(3);
                                         Application.Run(form);
                                     });
