@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Mars.Common;
 using Mars.Common.Controls;
 using Mars.Common.Logging;
+using Mars.Common.Tools;
 using Mars.inPhoto.Core.Controls;
 using Mars.inPhoto.Core.Interfaces;
 using Mars.inPhoto.Core.Options;
@@ -49,7 +50,7 @@ namespace Mars.inPhoto.Core
             Size frame = mainForm.LastPreviewFrameSize;
             Size view = mainForm.LiveViewSize;
             // The preview is drawn fitted into the live view.
-            double scale = Math.Min((double)view.Width / frame.Width, (double)view.Height / frame.Height);
+            double scale = DrawingUtils.FitScale(frame, view);
 
             statusBar.ShotSizeStatus.Text = String.Format("{0} x {1}", frame.Width, frame.Height);
             statusBar.PreviewSizeStatus.Text = String.Format("{0} x {1}", view.Width, view.Height);

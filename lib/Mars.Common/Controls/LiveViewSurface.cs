@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Mars.Common.Tools;
 
 namespace Mars.Common.Controls
 {
@@ -165,7 +166,7 @@ namespace Mars.Common.Controls
             if (size.Width <= 0 || size.Height <= 0 || area.Width <= 0 || area.Height <= 0)
                 return Rectangle.Empty;
 
-            double scale = Math.Min((double)area.Width / size.Width, (double)area.Height / size.Height);
+            double scale = DrawingUtils.FitScale(size, area.Size);
             int width = (int)Math.Round(size.Width * scale);
             int height = (int)Math.Round(size.Height * scale);
             return new Rectangle(area.Left + (area.Width - width) / 2, area.Top + (area.Height - height) / 2, width, height);

@@ -12,5 +12,13 @@ namespace Mars.Common.Tools
         {
             return new Size((int)Math.Round(size.Width * factor), (int)Math.Round(size.Height * factor));
         }
+
+        /// <summary>
+        /// The factor that fits the size into the area with its aspect kept.
+        /// </summary>
+        public static double FitScale(Size size, Size area)
+        {
+            return Math.Min((double)area.Width / size.Width, (double)area.Height / size.Height);
+        }
     }
 }

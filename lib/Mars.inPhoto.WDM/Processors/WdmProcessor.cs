@@ -41,8 +41,7 @@ namespace Mars.inPhoto.WDM.Processors
         /// </summary>
         public override Bitmap Process(Bitmap image, ImageInfo imageInfo)
         {
-            double scale = Math.Min(1.0, Math.Min((double) PreviewSize.Width / image.Width,
-                                                  (double) PreviewSize.Height / image.Height));
+            double scale = Math.Min(1.0, DrawingUtils.FitScale(image.Size, PreviewSize));
             Size size = DrawingUtils.Scale(image.Size, scale);
             var preview = new Bitmap(image, Math.Max(1, size.Width), Math.Max(1, size.Height));
 
