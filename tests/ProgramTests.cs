@@ -386,6 +386,7 @@ namespace Mars.Tests
             On(() => ((ComboBox) page.Controls.Find("cmbFormat", true)[0]).SelectedIndex = 1);
             Press(page, "btnOK");
             TestEnv.Until(() => Status("shotSizeStatusLabel") == "320 x 240");
+            Assert.Equal("Connected to Virtual Camera", Status("statusLabel"));
             Assert.Equal(new Size(320, 240), GuiSettings.Default.LastFrameSize);
         }
 
@@ -544,6 +545,7 @@ namespace Mars.Tests
             Assert.False(On(() => form.IsCameraConnected));
             Click("restoreToolStripMenuItem");
             TestEnv.Until(() => On(() => form.Visible && form.IsCameraConnected));
+            Assert.Equal("Connected to Virtual Camera", Status("statusLabel"));
         }
 
         [Fact]

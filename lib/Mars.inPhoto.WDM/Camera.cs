@@ -111,7 +111,8 @@ namespace Mars.inPhoto.WDM
         }
 
         /// <summary>
-        /// Ends the capture thread and raises PlayingFinished with a null error when it was playing.
+        /// Ends the capture thread. A stop that the program asks for does not raise PlayingFinished,
+        /// so a restart (a new format, the window shown again) keeps the camera's status.
         /// </summary>
         public void Stop()
         {
@@ -127,12 +128,7 @@ namespace Mars.inPhoto.WDM
             stopEvent.Set();
             if (thread != Thread.CurrentThread)
                 thread.Join();
-
-            bool wasRunning = isRunning;
             isRunning = false;
-            PlayingFinishedEventHandler<CameraInfo, ImageInfo> finished = PlayingFinished;
-            if (wasRunning && finished != null)
-                finished(this, null);
         }
 
         public void DisplayPropertyPage(IntPtr owner)
