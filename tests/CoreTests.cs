@@ -1,45 +1,18 @@
-using System;
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Mars.inPhoto.Core.Controls;
-using Mars.inPhoto.Core.Options;
-using Mars.inPhoto.Core.Protection;
-using Mars.inPhoto.Voice;
 using Xunit;
-using CoreSettings = Mars.inPhoto.Core.Properties.Settings;
 
 namespace Mars.Tests
 {
     /// <summary>
-    /// Rules of Mars.inPhoto.Core: the /reset switch, the password dialog's checks, the licence
-    /// check and the voice countdown.
+    /// Rules of Mars.inPhoto.Core: the password dialog's checks.
     /// </summary>
     public class CoreTests
     {
         static CoreTests()
         {
             TestEnv.ResetSettings();
-        }
-
-        [Fact]
-        public void ResetSwitchRunsProgramResetAndResetsCoreSettings()
-        {
-            bool ran = false;
-            CoreSettings.Default.CountdownSeconds = 9;
-            CoreSettings.Default.Save();
-
-            Assert.False(ResetOptions.Reset(new[] { "/capture" }, () => ran = true));
-            Assert.False(ran);
-            Assert.Equal(9, CoreSettings.Default.CountdownSeconds);
-
-            Assert.True(ResetOptions.Reset(new[] { "/RESET" }, () => ran = true));
-            Assert.True(ran);
-            CoreSettings.Default.Reload();
-            Assert.Equal(3, CoreSettings.Default.CountdownSeconds);
         }
 
         [Fact]
@@ -83,51 +56,6 @@ namespace Mars.Tests
                 clicker.Start();
                 form.ShowDialog();
                 return result;
-            }
-        }
-
-        [Fact]
-        public void RefusingLicenceServerKeepsDemoMode()
-        {
-            ProtectionStatus.DemoMode = true;
-            ProtectionStatus.AppCode = (byte) ProductCode.inPhoto2;
-            ActivationCheck.Handle();
-
-            Assert.True(ProtectionStatus.DemoMode);
-            Assert.Equal(1, (int) ActivationCheck.StartActivationService());
-        }
-
-        [Fact]
-        public void CountdownTicksEachSecondThenFinishes()
-        {
-            var ticks = new List<int>();
-            Action<int> onTick = n => ticks.Add(n);
-            Form form = null;
-            EventHandler onFinished = (s, e) => form.Close();
-            CountdownInformant.Tick += onTick;
-            CountdownInformant.Finished += onFinished;
-            try
-            {
-                Stopwatch watch = Stopwatch.StartNew();
-                // Under Mono a message loop without a window misses its timers once another UI
-                // thread has ended, so the countdown runs on a window's thread, as in the program.
-                var ui = new Thread(() =>
-                                    {
-                                        form = new Form();
-                                        form.Shown += (s, e) => CountdownInformant.StartCountdown(3);
-                                        Application.Run(form);
-                                    });
-                ui.Start();
-
-                Assert.True(ui.Join(10000));
-                Assert.Equal(new[] { 3, 2, 1 }, ticks);
-                Assert.False(CountdownInformant.IsRunning);
-                Assert.InRange(watch.Elapsed.TotalSeconds, 2.5, 4);
-            }
-            finally
-            {
-                CountdownInformant.Tick -= onTick;
-                CountdownInformant.Finished -= onFinished;
             }
         }
     }

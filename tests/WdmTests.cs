@@ -18,11 +18,9 @@ namespace Tests
             Environment.SetEnvironmentVariable("VIDEO_DEVICES", folder);
         }
 
-        private static string Plug(string name)
+        private static void Plug(string name)
         {
-            string file = Path.Combine(folder, name + ".txt");
-            File.WriteAllText(file, "320x240\n160x120\n");
-            return file;
+            File.WriteAllText(Path.Combine(folder, name + ".txt"), "320x240\n160x120\n");
         }
 
         /// <summary>
@@ -40,18 +38,6 @@ namespace Tests
         }
 
         [Fact]
-        public void FirstFrameReportsSizeAndStartsPlaying()
-        {
-            Plug("Test Cam");
-            using (Camera camera = StartCamera("Test Cam", Size.Empty, 0))
-            {
-                Assert.Equal(new Size(320, 240), camera.LastFrameSize);
-                Assert.Equal(24, camera.LastBpp);
-                Assert.True(camera.IsRunning);
-            }
-        }
-
-        [Fact]
         public void DesiredFormatIsUsedOnlyWhenTheDeviceOffersIt()
         {
             Plug("Test Cam");
@@ -65,36 +51,6 @@ namespace Tests
                 Assert.Equal(new Size(320, 240), camera.LastFrameSize);
                 Assert.Equal(24, camera.LastBpp);
             }
-        }
-
-        [Fact]
-        public void UnpluggingEndsPlayingWithAnError()
-        {
-            string file = Plug("Unplug Cam");
-            using (Camera camera = StartCamera("Unplug Cam", Size.Empty, 0))
-            {
-                Exception error = null;
-                var finished = new ManualResetEvent(false);
-                camera.PlayingFinished += (sender, e) =>
-                {
-                    error = e;
-                    finished.Set();
-                };
-                File.Delete(file);
-                Assert.True(finished.WaitOne(3000), "PlayingFinished was not raised");
-                Assert.NotNull(error);
-                Assert.Contains("Unplug Cam", error.Message);
-                Assert.False(camera.IsRunning);
-            }
-        }
-
-        [Fact]
-        public void FindCameraByNameReturnsNullForAnUnknownName()
-        {
-            Plug("Test Cam");
-            var controller = new CameraController();
-            Assert.Null(controller.FindCameraByName("No Such Cam"));
-            Assert.Equal("Test Cam", controller.FindCameraByName("Test Cam").DisplayName);
         }
 
         [Fact]

@@ -16,11 +16,6 @@ namespace Mars.inPhoto.Core
         private static readonly List<string> list = new List<string>();
         private static string selectedId = "en";
 
-        public static List<string> List
-        {
-            get { return list; }
-        }
-
         public static void LoadList()
         {
             list.Clear();

@@ -15,8 +15,6 @@ namespace Mars.Common.Controls
         private readonly object syncRoot = new object();
         private Bitmap image;
         private DrawOverlay overlay;
-        private bool isAutoresizable;
-        private Rectangle imageBounds;
 
         public LiveViewSurface()
         {
@@ -48,25 +46,11 @@ namespace Mars.Common.Controls
             }
         }
 
-        [DefaultValue(false)]
-        public bool IsAutoresizable
-        {
-            get { return isAutoresizable; }
-            set
-            {
-                isAutoresizable = value;
-                RefreshSurface();
-            }
-        }
-
         /// <summary>
-        /// Where the image was last drawn.
+        /// Set by the designer; the surface keeps its own size.
         /// </summary>
-        [Browsable(false)]
-        public Rectangle ImageBounds
-        {
-            get { return imageBounds; }
-        }
+        [DefaultValue(false)]
+        public bool IsAutoresizable { get; set; }
 
         /// <summary>
         /// Sets the overlay drawn over the image; null clears it.
@@ -89,26 +73,19 @@ namespace Mars.Common.Controls
         }
 
         /// <summary>
-        /// Resizes (when asked) and repaints on the UI thread; safe without a handle.
+        /// Repaints on the UI thread; safe without a handle.
         /// </summary>
         private void RefreshSurface()
         {
             if (IsDisposed || Disposing || !IsHandleCreated)
-            {
-                if (!InvokeRequired)
-                    ApplyAutoSize();
                 return;
-            }
 
             try
             {
                 if (InvokeRequired)
                     BeginInvoke(new MethodInvoker(RefreshSurface));
                 else
-                {
-                    ApplyAutoSize();
                     Invalidate();
-                }
             }
             catch (ObjectDisposedException)
             {
@@ -120,21 +97,10 @@ namespace Mars.Common.Controls
             }
         }
 
-        private void ApplyAutoSize()
-        {
-            if (!isAutoresizable || IsDisposed)
-                return;
-
-            lock (syncRoot)
-            {
-                if (image != null)
-                    Size = image.Size;
-            }
-        }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
+            Rectangle imageBounds;
 
             // Not double-buffered: under Mono an image that fills a double buffer exactly is not
             // drawn. Only the area around the image is cleared, so the frames do not flicker.
