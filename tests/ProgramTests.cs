@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Mars.Common.Controls;
 using Mars.Common.Exeptions;
 using Mars.Common.Tools;
@@ -625,18 +626,26 @@ namespace Mars.Tests
             Assert.Equal("No camera connected", Status("statusLabel"));
         }
 
+        /// <summary>
+        /// The program keeps its settings in a file of its own: a first run makes it, the values
+        /// saved here are copied into it, and a second run, a fresh process, resets them.
+        /// </summary>
         [Fact]
         public void ResetSwitchRestoresTheDefaults()
         {
+            Assert.Equal(0, RunProgram("/reset"));
             CoreSettings.Default.HideToTray = true;
             CoreSettings.Default.Save();
-            GuiSettings.Default.TlcInterval = 9;
+            GuiSettings.Default.LastRotation = Rotation.Rotate90;
             GuiSettings.Default.Save();
-            program.EntryPoint.Invoke(null, new object[] { new[] { "/reset" } });
-            CoreSettings.Default.Reload();
-            GuiSettings.Default.Reload();
-            Assert.False(CoreSettings.Default.HideToTray);
-            Assert.Equal(1, GuiSettings.Default.TlcInterval);
+            string[] files = Directory.GetFiles(Path.Combine(TestEnv.Root, "data"), "user.config", SearchOption.AllDirectories);
+            string programs = files.Single(f => f.Contains("Capture.exe"));
+            File.Copy(files.Single(f => f != programs), programs, true);
+
+            Assert.Equal(0, RunProgram("/reset"));
+            var values = XDocument.Load(programs).Descendants("setting").ToDictionary(s => (string) s.Attribute("name"), s => s.Value.Trim());
+            Assert.Equal("False", values["HideToTray"]);
+            Assert.Equal("None", values["LastRotation"]);
         }
 
         [Fact]

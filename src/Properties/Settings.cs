@@ -56,6 +56,14 @@ namespace Mars.inPhoto.WDM.Gui.Properties {
             }
         }
         
+        /// <summary>
+        /// Under Mono, Reset sets back only the values that were already loaded, so they are
+        /// loaded here: /reset in a fresh process then saves the defaults.
+        /// </summary>
+        public Settings() {
+            object loaded = this["LastRotation"];
+        }
+        
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
