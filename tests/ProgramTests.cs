@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -11,6 +12,7 @@ using Mars.Common.Controls;
 using Mars.Common.Exeptions;
 using Mars.Common.Tools;
 using Mars.inPhoto.Core.Controls;
+using Mars.inPhoto.Core.FaceDetectionConfigure;
 using Mars.inPhoto.Core.Options;
 using Mars.inPhoto.Core.Processors;
 using Mars.inPhoto.Core.Protection;
@@ -125,7 +127,7 @@ namespace Mars.Tests
                 return;
             TestEnv.Until(() => On(() =>
                                    {
-                                       Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Visible);
+                                       Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
                                        if (dialog != null)
                                            dialog.DialogResult = DialogResult.Cancel;
                                        return dialog == null;
@@ -601,8 +603,27 @@ namespace Mars.Tests
         public void FaceTrackingFramesTheFace()
         {
             CoreSettings.Default.EnableFaceTracking = true;
+            CoreSettings.Default.FaceDetectionHelper = true;
             StartLive();
             TestEnv.Until(() => PreviewPixels(c => c.R > 200 && c.G > 200 && c.B < 60) > 50);
+
+            // The helper window keeps to the Processing settings after a dialog has disabled it,
+            // and its edit is saved when the program's window closes.
+            PropertyGrid grid = On(() => Dialog<FaceDetectorConfigure>().Controls.OfType<PropertyGrid>().Single());
+            Click("btnProcessingSettings");
+            var options = Dialog<OptionsForm>();
+            Press(options, "btnCancel");
+            TestEnv.Until(() => !On(() => options.Visible));
+            GridItem root = On(() => grid.SelectedGridItem.Parent.Parent);
+            Assert.Equal(new[] { "Processing" }, On(() => root.GridItems.Cast<GridItem>().Select(i => i.Label).ToArray()));
+            On(() =>
+               {
+                   TypeDescriptor.GetProperties(grid.SelectedObject)["FaceTrackingSpeed"].SetValue(grid.SelectedObject, 55);
+                   return 0;
+               });
+            Exit();
+            CoreSettings.Default.Reload();
+            Assert.Equal(55, CoreSettings.Default.FaceTrackingSpeed);
         }
 
         [Fact]

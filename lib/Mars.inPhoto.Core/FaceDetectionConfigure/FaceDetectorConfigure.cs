@@ -4,7 +4,8 @@ using Mars.inPhoto.Core.Options;
 namespace Mars.inPhoto.Core.FaceDetectionConfigure
 {
     /// <summary>
-    /// A modeless window over the Processing settings; they are saved when it closes.
+    /// A modeless window over the Processing settings; they are saved when it closes. It closes
+    /// with the main window: when the UI thread's message loop ends, which closes no other window.
     /// </summary>
     public class FaceDetectorConfigure : Form
     {
@@ -12,10 +13,17 @@ namespace Mars.inPhoto.Core.FaceDetectionConfigure
         {
             InitializeComponent();
             propertyGrid.SelectedObject = OptionsForm.GetSettingsView(OptionPage.Processing);
+            Application.ThreadExit += CloseWithMainWindow;
+        }
+
+        private void CloseWithMainWindow(object sender, System.EventArgs e)
+        {
+            Close();
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            Application.ThreadExit -= CloseWithMainWindow;
             Properties.Settings.Default.Save();
             base.OnFormClosed(e);
         }
