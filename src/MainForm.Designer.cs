@@ -16,6 +16,9 @@ namespace Mars.inPhoto.WDM.Gui
             if (disposing && (components != null))
             {
                 components.Dispose();
+                // Mono's NotifyIcon does not join the container. Left to its finalizer, an icon
+                // still in the tray reaches for the closed display and the process never ends.
+                trayIcon.Dispose();
             }
             base.Dispose(disposing);
         }
