@@ -1236,6 +1236,8 @@ namespace Mars.inPhoto.WDM.Gui
                 form.Closed += this.ViewClosed;
                 form.Interval = Properties.Settings.Default.TlcInterval;
                 form.ShowDialog();
+                form.Dispose();
+                this.timer.Dispose();
             }
 
             private void RememberSettings()

@@ -566,7 +566,7 @@ namespace Mars.Tests
                 Assert.NotEmpty(Shots());
                 Press(dialog, "btnCancel");
                 Press(dialog, "btnCancel");
-                TestEnv.Until(() => !On(() => dialog.Visible));
+                TestEnv.Until(() => On(() => dialog.IsDisposed));
                 Assert.False(CoreSettings.Default.OverwriteExistingImage);
             }
             finally
