@@ -496,8 +496,7 @@ namespace Mars.inPhoto.WDM.Gui
 
         private void FileOptionsClicked(object sender, EventArgs e)
         {
-            const OptionPage selectedPage = OptionPage.All;
-            using (OptionsForm optionsForm = new OptionsForm(selectedPage))
+            using (OptionsForm optionsForm = new OptionsForm(OptionPage.All))
             {
                 if (optionsForm.ShowDialog(this) != DialogResult.OK)
                     return;
@@ -1061,10 +1060,10 @@ namespace Mars.inPhoto.WDM.Gui
         protected override void OnActivated(EventArgs e)
         {
             base.OnActivated(e);
-            var tmp = FormActivated;
-            if (tmp != null)
+            var handler = FormActivated;
+            if (handler != null)
             {
-                tmp(this, e);
+                handler(this, e);
             }
         }
 
@@ -1078,8 +1077,7 @@ namespace Mars.inPhoto.WDM.Gui
             if (item == null || camera == null)
                 return;
 
-            double d = double.Parse((string)item.Tag);
-            double size = d / 100.0;
+            double size = double.Parse((string)item.Tag) / 100.0;
             Size newSize = DrawingUtils.Scale(camera.LastFrameSize, size);
             PreviewSizeChanged(newSize);
         }
@@ -1127,7 +1125,7 @@ namespace Mars.inPhoto.WDM.Gui
                 Properties.Settings.Default.LastRotation = rotateProcessor.RotateFlip;
             }
         }
-        #region INpCommonStautsBarForm members
+        #region ICommonStatusBarForm members
         public ToolStripItem ShotSizeStatus
         {
             get { return shotSizeStatusLabel; }
@@ -1366,11 +1364,7 @@ namespace Mars.inPhoto.WDM.Gui
                 if (!isRunning || !nextShotTime.HasValue)
                     return null;
 
-                DateTime now = DateTime.Now;
-                var d = nextShotTime.Value - now;
-                int? sec = (int) Math.Round(d.TotalSeconds, 1);
-
-                return sec;
+                return (int) Math.Round((nextShotTime.Value - DateTime.Now).TotalSeconds, 1);
             }
 
             private bool ShouldShot
@@ -1437,8 +1431,7 @@ namespace Mars.inPhoto.WDM.Gui
                 }
                 catch (Exception ex)
                 {
-                    string s = string.Format("TLC: Error while capture: {0}", ex.Message);
-                    Log.Error(s);
+                    Log.Error(string.Format("TLC: Error while capture: {0}", ex.Message));
                 }
                 finally
                 {

@@ -113,8 +113,7 @@ namespace Mars.inPhoto.WDM.Gui
         /// "=", so "/camera=Cam 1" yields "Cam 1". The pattern is not anchored, so text before
         /// "/camera" still matches.
         /// </summary>
-        private static readonly string cameraPattern =
-            string.Format("{0}=(.+)", "/camera");
+        private static readonly string cameraPattern = "/camera=(.+)";
 
         private static readonly Regex cameraRegex = new Regex(cameraPattern, RegexOptions.IgnoreCase);
 
@@ -229,8 +228,7 @@ namespace Mars.inPhoto.WDM.Gui
         private static string ParseCameraName(IEnumerable<string> args)
         {
             string argValue = args.First(cameraRegex.IsMatch);
-            string cameraName = cameraRegex.Match(argValue).Groups[1].Value;
-            return cameraName;
+            return cameraRegex.Match(argValue).Groups[1].Value;
         }
 
         private static string AssemblyVersion
